@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using WelsaRio.Util;
 
 namespace WelsaRio.Plugin
 {

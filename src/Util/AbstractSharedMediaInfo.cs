@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
@@ -12,6 +13,8 @@ namespace WelsaRio.Util {
         private string id;
 		private string ownerId;
         private string title;
+        private string thumbnailUrl;
+        private NameValueCollection mediaProperties;
 
         /// <summary>
         /// Reads fields in exactly the order GetObjectData writes them. Reordering either side
@@ -22,6 +25,8 @@ namespace WelsaRio.Util {
             this.id = reader.ReadString();
 			this.ownerId = reader.ReadString();
             this.title = reader.ReadString();
+            this.thumbnailUrl = reader.ReadString();
+            this.mediaProperties = reader.ReadNameValueCollection();
         }
 
         public AbstractSharedMediaInfo(string id, string ownerId, string title) {
@@ -30,19 +35,34 @@ namespace WelsaRio.Util {
 			this.title = title;
         }
 
+        public AbstractSharedMediaInfo(string id, string ownerId, string title, string thumbnailUrl, NameValueCollection mediaProperties) : this(id, ownerId, title) {
+            this.thumbnailUrl = thumbnailUrl;
+            this.mediaProperties = mediaProperties;
+        }
+
 		
-		public string Id{
+		public virtual string Id{
 			get { return id; }
+			set { id = value; }
 		}
 
-        public string OwnerId
+        public virtual string OwnerId
         {
             get { return ownerId; }
             set { ownerId= value; }
         }
 
-		public string Title {
+		public virtual string Title {
 			get { return title; }
+			set { title = value; }
+		}
+
+		public string ThumbnailUrl {
+			get { return thumbnailUrl; }
+		}
+
+		public NameValueCollection MediaProperties {
+			get { return mediaProperties; }
 		}
 
 
@@ -54,6 +74,8 @@ namespace WelsaRio.Util {
             writer.Write(id);
 			writer.Write(ownerId);
             writer.Write(title);
+            writer.Write(thumbnailUrl);
+            writer.Write(mediaProperties);
             writer.AddToInfo(info, "AbstractSharedMediaInfo");
         }
 

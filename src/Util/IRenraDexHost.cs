@@ -1,3 +1,5 @@
+using PropertyTable = System.Collections.Specialized.NameValueCollection;
+
 namespace WelsaRio.Util {
 	/// <summary>
 	/// Services a host hands to each provider through SetRenraDexHost.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
@@ -42,6 +43,17 @@ namespace WelsaRio.Util {
         public Payload(string id, string parentId, string title, int totalCount , ArrayList items):this(id,parentId,title, totalCount,items,true)
         {
 
+        }
+
+        public Payload(string id, string parentId, string title, int totalCount, List<AbstractSharedMediaInfo> items):this(id,parentId,title,totalCount,new ArrayList(items))
+        {
+        }
+
+        /// <summary>
+        /// A payload for one file: the file is its only item, and it is not a container.
+        /// </summary>
+        public Payload(string id, string parentId, string title, WelsaRio.Plugin.SharedMediaFileInfo fileInfo):this(id,parentId,title,1,new ArrayList(new object[] { fileInfo }),false)
+        {
         }
 
         public Payload(string id, string parentId, string title, int totalCount , ArrayList items,bool isContainer) {

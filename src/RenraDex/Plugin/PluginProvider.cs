@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using WelsaRio.Plugin;
 using WelsaRio.Util;
+using SharedMediaFileInfo = WelsaRio.Plugin.SharedMediaFileInfo;
 
 namespace WelsaRio.RenraDex.Plugin
 {

@@ -7,6 +7,8 @@ using System.Runtime.Serialization;
 
 using WelsaRio.Util;
 using WelsaRio.Plugin;
+using SharedMediaFileInfo = WelsaRio.Plugin.SharedMediaFileInfo;
+using SharedMediaFolderInfo = WelsaRio.Plugin.SharedMediaFolderInfo;
 
 namespace WelsaRio.RenraDex.Plugin
 {

@@ -5,6 +5,7 @@ using System.Security.Permissions;
 
 using WelsaRio.Plugin;
 using WelsaRio.Util;
+using SharedMediaFolderInfo = WelsaRio.Plugin.SharedMediaFolderInfo;
 
 namespace WelsaRio.RenraDex.Plugin
 {
