@@ -53,6 +53,19 @@ public class SerializationTests
     }
 
     [Fact]
+    public void VirtualFolderComesBackWithItsChildren()
+    {
+        string folder;
+        WelsaRio.RenraDex.Plugin.VirtualFileSystem vfs = ProviderTests.StartProvider(out folder).VFS;
+        WelsaRio.RenraDex.Plugin.VirtualFolder sub = vfs.CreateFolder(vfs.Root, "Sub", "url", true);
+        vfs.CreateImageFile(sub, "i", null, null, null, DateTime.Now, "s", null, null);
+        vfs.CreateFolder(sub, "Deeper", null, false);
+
+        WelsaRio.RenraDex.Plugin.VirtualFolder back = RoundTrip(sub);
+        Assert.Equal(new object[] { sub.Id, "Sub", "url", true, 2 }, new object[] { back.Id, back.Title, back.SourceURL, back.Dynamic, back.Count });
+    }
+
+    [Fact]
     public void PublicKeyParsedFromXmlEncryptsForItsPrivateKey()
     {
         using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider(1024))

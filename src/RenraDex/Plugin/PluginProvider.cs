@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Reflection;
 
 using WelsaRio.Plugin;
 using WelsaRio.Util;
 using SharedMediaFileInfo = WelsaRio.Plugin.SharedMediaFileInfo;
+using IRenraDexHost = WelsaRio.Plugin.IRenraDexHost;
+using IRenraDexProvider = WelsaRio.Plugin.IRenraDexProvider;
 
 namespace WelsaRio.RenraDex.Plugin
 {
@@ -11,7 +15,7 @@ namespace WelsaRio.RenraDex.Plugin
     /// Base for content providers: each instance owns one VirtualFileSystem, created by Initialize,
     /// and serves browse and playback requests against it.
     /// </summary>
-    public abstract class PluginProvider : Plugin
+    public abstract class PluginProvider : Plugin, IRenraDexProvider
     {
         private PluginSettings settings;
         private VirtualFileSystem virtualFileSystem;
@@ -157,5 +161,58 @@ namespace WelsaRio.RenraDex.Plugin
             
             Initialize(settings.Info);
         }
+
+        #region IRenraDexProvider
+
+        string IRenraDexProvider.Name
+        {
+            get { return settings.Info.Name; }
+        }
+
+        string IRenraDexProvider.ID
+        {
+            get { return settings.Info.ID; }
+        }
+
+        Image IRenraDexProvider.Image
+        {
+            get { return settings.Info.Image.Image; }
+        }
+
+        /// <summary>
+        /// Starts the plugin: creates the settings type named by the ProviderAttribute, gives it the
+        /// PluginInfo of this provider's assembly and makes the file system.
+        /// </summary>
+        void IRenraDexProvider.SetRenraDexHost(IRenraDexHost host)
+        {
+            Type settingsType = ProviderAttribute.Create(GetType()).SettingsType;
+            SettingsAttribute settingsAttribute = SettingsAttribute.Create(settingsType);
+            PluginSettings pluginSettings = (PluginSettings)Activator.CreateInstance(settingsType);
+            Assembly assembly = GetType().Assembly;
+            pluginSettings.Info = new PluginInfo(new ProviderHost(host), assembly.Location, assembly, settingsAttribute);
+            Initialize(pluginSettings);
+        }
+
+        /// <summary>
+        /// A null or empty id asks for the root.
+        /// </summary>
+        Payload IRenraDexProvider.GetSharedMedia(string id, bool includeChildren, int startIndex, int requestCount)
+        {
+            return GetSharedMedia(string.IsNullOrEmpty(id) ? VFS.Root.Id : id, includeChildren, startIndex, requestCount);
+        }
+
+        /// <summary>
+        /// The URL of the first item of the file's PlaybackDescriptor, or null where there is none.
+        /// </summary>
+        string IRenraDexProvider.Resolve(SharedMediaFileInfo fileInfo)
+        {
+            PlaybackDescriptor descriptor = CreatePlaybackDescriptor(fileInfo);
+            if (descriptor == null || descriptor.Items.Count == 0)
+                return null;
+
+            return descriptor.Items[0].URL;
+        }
+
+        #endregion
     }
 }
