@@ -1,11 +1,24 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 
 using WelsaRio.RenraDex.Plugin;
 
 namespace Example
 {
-    [Settings("Folder Sample", "folder_sample", "Serves the media files of a folder on disk.")]
+    public class FolderOptions : PluginOptions
+    {
+        private bool includeHidden;
+
+        [Description("Also list files and folders whose names start with a dot.")]
+        public bool IncludeHidden
+        {
+            get { return includeHidden; }
+            set { includeHidden = value; }
+        }
+    }
+
+    [Settings("Folder Sample", "folder_sample", "Serves the media files of a folder on disk.", OptionsType = typeof(FolderOptions))]
     public class FolderSettings : PluginSettings
     {
     }
@@ -24,6 +37,7 @@ namespace Example
         protected override void LoadDynamicVirtualFolder(VirtualFolder vf)
         {
             string path = vf == VFS.Root ? Host.Options["MediaFolder"] : vf.SourceURL;
+            bool includeHidden = ((FolderOptions)Settings.Info.Options).IncludeHidden;
             Host.Log("Loading " + path);
 
             // Moves the old contents aside, so that what comes back keeps its id.
@@ -32,7 +46,8 @@ namespace Example
             string[] folders = Directory.GetDirectories(path);
             Array.Sort(folders, StringComparer.Ordinal);
             foreach (string folder in folders)
-                VFS.CreateFolder(vf, Path.GetFileName(folder), folder, true);
+                if (includeHidden || !Path.GetFileName(folder).StartsWith("."))
+                    VFS.CreateFolder(vf, Path.GetFileName(folder), folder, true);
 
             string[] files = Directory.GetFiles(path);
             Array.Sort(files, StringComparer.Ordinal);
@@ -42,6 +57,8 @@ namespace Example
                 string title = Path.GetFileName(file);
                 DateTime date = File.GetLastWriteTime(file);
 
+                if (!includeHidden && title.StartsWith("."))
+                    continue;
                 if (Array.IndexOf(videoExtensions, extension) >= 0)
                     VFS.CreateVideoFile(vf, title, file, null, null, date, file, null, 0, 0, null, null);
                 else if (Array.IndexOf(audioExtensions, extension) >= 0)

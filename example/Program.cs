@@ -2,8 +2,10 @@ using System;
 using System.Collections.Specialized;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Forms;
 
 using WelsaRio.Plugin;
+using WelsaRio.RenraDex.Plugin;
 using WelsaRio.Stubs;
 using Payload = WelsaRio.Util.Payload;
 using AbstractSharedMediaInfo = WelsaRio.Util.AbstractSharedMediaInfo;
@@ -11,7 +13,8 @@ using AbstractSharedMediaInfo = WelsaRio.Util.AbstractSharedMediaInfo;
 namespace Example
 {
     /// <summary>
-    /// Does the host's part: starts the sample plug-in, walks its whole tree and resolves each file.
+    /// Does the host's part: starts the sample plug-in, walks its whole tree and resolves each file;
+    /// with --options, shows the plug-in's settings screen instead.
     /// </summary>
     public static class Program
     {
@@ -19,14 +22,15 @@ namespace Example
 
         public static int Main(string[] args)
         {
-            if (args.Length != 1)
+            bool showOptions = args.Length == 2 && args[0] == "--options";
+            if (args.Length != 1 && !showOptions)
             {
-                Console.Error.WriteLine("usage: Example.exe <folder>");
+                Console.Error.WriteLine("usage: Example.exe [--options] <folder>");
                 return 1;
             }
 
             NameValueCollection properties = new NameValueCollection();
-            properties["MediaFolder"] = Path.GetFullPath(args[0]);
+            properties["MediaFolder"] = Path.GetFullPath(args[args.Length - 1]);
             properties["Version"] = "1.0";
 
             // A host knows only IRenraDexProvider: it looks the plug-in's provider type up by it.
@@ -38,9 +42,32 @@ namespace Example
             }
             provider.SetRenraDexHost(new HostStandIn(properties));
 
+            if (showOptions)
+            {
+                ShowOptions(((PluginProvider)provider).Settings);
+                return 0;
+            }
+
             Console.WriteLine(provider.Name + " (" + provider.ID + ")");
             Walk(provider, null, "  ");
             return 0;
+        }
+
+        /// <summary>
+        /// The host's settings screen: the plug-in's name, its description and its options control.
+        /// </summary>
+        private static void ShowOptions(IRenraDexProviderSettings settings)
+        {
+            Form form = new Form();
+            form.Text = settings.Name;
+            Label description = new Label();
+            description.Text = settings.Description;
+            description.Dock = DockStyle.Top;
+            Control options = settings.ConfigureOptions(null, delegate { Console.WriteLine("Options changed"); });
+            options.Dock = DockStyle.Fill;
+            form.Controls.Add(options);
+            form.Controls.Add(description);
+            Application.Run(form);
         }
 
         private static void Walk(IRenraDexProvider provider, string id, string indent)
