@@ -12,7 +12,7 @@ using Xunit;
 /// <summary>
 /// A plug-in author's settings with a login check, over the example's options.
 /// </summary>
-[Settings("Login Sample", OptionsType = typeof(FolderOptions), Login = true)]
+[Settings("Login Sample", Image = "icon.png", OptionsType = typeof(FolderOptions), Login = true)]
 public class LoginSettings : PluginSettings
 {
     protected override bool CheckLogin(string username, string password)
@@ -40,7 +40,7 @@ public class SettingsTests
     {
         PluginSettings started = Start();
         IRenraDexProviderSettings settings = started;
-        Assert.Equal(new object[] { "Login Sample", "login_sample", true, true }, new object[] { settings.Name, settings.ID, settings.RequiresLogin, settings.HasOptions });
+        Assert.Equal(new object[] { "Login Sample", "login_sample", true, true, 16 }, new object[] { settings.Name, settings.ID, settings.RequiresLogin, settings.HasOptions, settings.Image.Width });
         bool includeHidden = !((FolderOptions)started.Info.Options).IncludeHidden;
 
         int changes = 0;
