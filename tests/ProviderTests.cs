@@ -127,6 +127,8 @@ public class ProviderTests
         vfs.DeleteFolderContents(sub);
 
         Assert.NotEqual(video.Id, vfs.CreateImageFile(sub, "i", null, null, null, DateTime.Now, "s", null, null).Id);
-        Assert.Equal(audio.Id, vfs.CreateAudioFile(sub, "a", null, null, null, DateTime.Now, "t", null, 0, 0, null, null, null, 0).Id);
+        VirtualAudioFile again = vfs.CreateAudioFile(sub, "a", null, null, null, DateTime.Now, "t", null, 0, 0, null, null, null, 0);
+        Assert.Equal(audio.Id, again.Id);
+        vfs.DeleteFile(again);
     }
 }

@@ -45,13 +45,13 @@ public class SettingsTests
 
         int changes = 0;
         PropertyGrid grid = (PropertyGrid)settings.ConfigureOptions(null, delegate { changes++; });
+        string username = Guid.NewGuid().ToString("N");
+        Assert.True(settings.TestLogin(username, "right"));
         TypeDescriptor.GetProperties(grid.SelectedObject)["IncludeHidden"].SetValue(grid.SelectedObject, includeHidden);
         typeof(PropertyGrid).GetMethod("OnPropertyValueChanged", BindingFlags.NonPublic | BindingFlags.Instance)
             .Invoke(grid, new object[] { new PropertyValueChangedEventArgs(grid.SelectedGridItem, !includeHidden) });
         Assert.Equal(1, changes);
 
-        string username = Guid.NewGuid().ToString("N");
-        Assert.True(settings.TestLogin(username, "right"));
         object stored = new RegistryService().Read(started.Info, "config");
         Assert.False(settings.TestLogin("someone else", "wrong"));
         Assert.Equal(stored, new RegistryService().Read(started.Info, "config"));

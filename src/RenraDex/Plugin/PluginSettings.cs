@@ -92,8 +92,8 @@ namespace WelsaRio.RenraDex.Plugin
         }
 
         /// <summary>
-        /// A PropertyGrid on a copy of the plugin's options; each change stores the copy and makes it
-        /// the plugin's options.
+        /// A PropertyGrid on a copy of the plugin's options; each change stores the copy, with the
+        /// login that the plugin's options hold then, and makes it the plugin's options.
         /// </summary>
         Control IRenraDexProviderSettings.ConfigureOptions(NameValueCollection options, EventHandler changeHandler)
         {
@@ -102,6 +102,8 @@ namespace WelsaRio.RenraDex.Plugin
             grid.SelectedObject = copy;
             grid.PropertyValueChanged += delegate
             {
+                copy.Username = info.Options.Username;
+                copy.Password = info.Options.Password;
                 info.StoreOptions(copy);
                 info.Options = copy;
                 changeHandler(grid, EventArgs.Empty);

@@ -201,6 +201,8 @@ namespace WelsaRio.RenraDex.Plugin
                 // A match of a different media type does not reuse the id and is left in
                 // LostAndFound.
                 string id = (asmi is VirtualImageFile) ? asmi.Id : createId();
+                if (asmi is VirtualImageFile)
+                    parent.LostAndFound.Remove(sourceId);
 
                 vif = new VirtualImageFile(id, parent.Id, title, path, description, thumbnailUrl, date, sourceId, mediaProperties, dimensions);
 
@@ -222,6 +224,8 @@ namespace WelsaRio.RenraDex.Plugin
                 parent.LostAndFound.TryGetValue(sourceId, out asmi);
                 
                 string id = (asmi is VirtualAudioFile) ? asmi.Id : createId();
+                if (asmi is VirtualAudioFile)
+                    parent.LostAndFound.Remove(sourceId);
                 
                 vaf = new VirtualAudioFile(id, parent.Id, title, path, description, thumbnailUrl, date, sourceId, mediaProperties, duration, bitrate, genre, album, artist, trackNumber);
 
@@ -243,6 +247,8 @@ namespace WelsaRio.RenraDex.Plugin
                 parent.LostAndFound.TryGetValue(sourceId, out asmi);
                 
                 string id = (asmi is VirtualVideoFile) ? asmi.Id : createId();
+                if (asmi is VirtualVideoFile)
+                    parent.LostAndFound.Remove(sourceId);
                 
                 vvf = new VirtualVideoFile(id, parent.Id, title, path, description, thumbnailUrl, date, sourceId, mediaProperties, duration, bitrate, resolution, genre);
                 
