@@ -14,7 +14,7 @@ namespace WelsaRio.RenraDex.Utilities
         /// </summary>
         private static byte byteToHex(byte n)
         {
-            return (byte)(n <= '\x0009' ? (n + '0') : (n - '\x000a' + 'A'));
+            return (byte)(n <= 9 ? (n + '0') : (n - 10 + 'A'));
         }
 
         private static bool requiresEncoding(char ch)
@@ -81,13 +81,13 @@ namespace WelsaRio.RenraDex.Utilities
                 }
                 else if (ch == ' ')
                 {
-                    buffer[index++] = 43;
+                    buffer[index++] = (byte)'+';
                 }
                 else
                 {
-                    buffer[index++] = 37;
+                    buffer[index++] = (byte)'%';
                     // High nibble first, so ',' (0x2C) becomes "%2C".
-                    buffer[index++] = byteToHex((byte)((value >> '\x0004') & 15));
+                    buffer[index++] = byteToHex((byte)((value >> 4) & 15));
                     buffer[index++] = byteToHex((byte)(value & 15));
                 }
             }
