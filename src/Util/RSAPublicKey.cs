@@ -166,7 +166,7 @@ namespace WelsaRio.Util
 	  public byte[] Encrypt(string text)
 		{
 			CspParameters parms = new CspParameters(
-				(int) 1, // PROV_RSA_FULL
+				1, // PROV_RSA_FULL
 				"Microsoft Strong Cryptographic Provider"
 			);
 

@@ -288,11 +288,10 @@ namespace WelsaRio.RenraDex.Plugin
         private string optionsToString(PluginOptions options)
         {
             Type optionsType = OptionsType ?? typeof(PluginOptions);
-            PluginOptions obj = options;
             XmlSerializer serializer = new XmlSerializer(optionsType);
             using (StringWriter writer = new StringWriter())
             {
-                serializer.Serialize(writer, obj);
+                serializer.Serialize(writer, options);
                 writer.Flush();
                 return writer.ToString();
             }

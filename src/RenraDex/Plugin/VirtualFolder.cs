@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 
@@ -54,8 +53,8 @@ namespace WelsaRio.RenraDex.Plugin
             SerializationWriter writer = SerializationWriter.GetWriter();
             
             writer.Write(sourceUrl);
-            ((BinaryWriter)writer).Write(dynamic);
-            ((BinaryWriter)writer).Write(reloadInterval);
+            writer.Write(dynamic);
+            writer.Write(reloadInterval);
             writer.WriteObject(items);
             writer.WriteObject(keys);
             writer.WriteObject(lostAndFound);
