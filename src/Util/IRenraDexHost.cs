@@ -1,4 +1,4 @@
-using PropertyTable = System.Collections.Specialized.NameValueCollection;
+using System.Collections.Specialized;
 
 namespace WelsaRio.Util {
 	/// <summary>
@@ -7,6 +7,6 @@ namespace WelsaRio.Util {
 	public interface IRenraDexHost {
         void LogMessage(string message);
         double Bandwidth { get;  }
-        PropertyTable Properties { get; }
+        NameValueCollection Properties { get; }
     }
 }
